@@ -242,11 +242,11 @@ namespace DravaRo
         public Task<T> WriteAsync<T>(T flow) where T : WriteFlow
         {
             // A configured DeviceCommService takes over entirely. Otherwise the blocking Write
-            // runs on a pool thread through TaskEx.
+            // runs on a pool thread through Task.Run.
             if (this.DeviceConfig.DeviceCommService != null)
                 return this.DeviceConfig.DeviceCommService.WriteAsync(flow);
             else
-                return TaskEx.Run(() => this.Write<T>(flow));
+                return Task.Run(() => this.Write<T>(flow));
         }
 
         /// <summary>
