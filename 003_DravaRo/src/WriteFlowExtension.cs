@@ -20,13 +20,13 @@ namespace DravaRo
         /// <returns></returns>
         public static WriteFlow ParseToWriteFlow(this byte[] recvBytes)
         {
-            // Passing CLEAR_ALARM means only CLEAR_ALARM replies survive TryParse, so the switch
-            // below can only reach the CLEAR_ALARM case.
-            var recv = DeviceInput.TryParse(recvBytes, CommandType.CLEAR_ALARM);
+            // The expected type comes from the frame's own reply byte; a byte no command has gives
+            // null.
+            CommandType? type = recvBytes?.Length > 1 ? recvBytes[1].GetInputCommandType() : null;
+            if (type == null) return null;
+            var recv = DeviceInput.TryParse(recvBytes, type.Value);
             if (recv == null) return null;
             WriteFlow flow = null;
-            // Re-derives the type from the command byte; TryParse has already ensured it matches.
-            CommandType? type = recv.Command.GetInputCommandType();
             switch (type)
             {
                 case CommandType.TEST_LED:
@@ -148,6 +148,7 @@ namespace DravaRo
             if (flow != null)
             {
                 flow.Input = recv;
+                flow.Result = WriteResult.SUCCESS;
                 flow.Output = new DeviceOutput(type.Value);
             }
 
