@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace DravaRo
 {
     public class GetIMEI : WriteFlow
@@ -11,11 +13,11 @@ namespace DravaRo
         {
             get
             {
-                // Needs 32 bytes; the payload is read as ASCII text.
+                // Needs 32 bytes; the first 31 are ASCII text, the last is the signal.
                 if (Check(32))
                 {
                     //回传的数据实际上就是 ASCII编码的16进制字节数组
-                    return ByteConverter.ToASCIIString(Input.Data);
+                    return ByteConverter.ToASCIIString(Input.Data.Take(31).ToArray());
                 }
                 return "";
             }

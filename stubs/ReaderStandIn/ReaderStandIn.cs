@@ -89,7 +89,14 @@ namespace Stubs
 
         static byte Weekday(DateTime time) => (byte)(time.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)time.DayOfWeek);
 
-        DateTime Now => Clock.AddTicks(-(Clock.Ticks % TimeSpan.TicksPerSecond));
+        DateTime Now
+        {
+            get
+            {
+                var clock = Clock;
+                return clock.AddTicks(-(clock.Ticks % TimeSpan.TicksPerSecond));
+            }
+        }
 
         /// <summary>
         /// A card presented to the reader: stored as a card record at the reader's clock.
