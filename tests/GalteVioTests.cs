@@ -93,6 +93,7 @@ namespace Tests
             var comparer = new CommonComparer<string>((a, b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase));
             Assert.True(comparer.Equals("Gate", "GATE"));
             Assert.False(comparer.Equals("Gate", "Door"));
+            Assert.Single(new[] { "Gate", "GATE" }.Distinct(comparer));
         }
 
         [Fact]

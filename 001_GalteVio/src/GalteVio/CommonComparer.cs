@@ -19,7 +19,9 @@ namespace GalteVio
 
         public int GetHashCode(T value)
         {
-            return value.GetHashCode();
+            // Only the lambda knows which values are equal, so all values share one hash and
+            // Distinct or a dictionary always asks Equals.
+            return 0;
         }
     }
 }
