@@ -71,6 +71,10 @@ namespace Tests
         public void CallerJudgesTheReaderOnce()
         {
             ObviriaDeviceInfo seen = null;
+            Manager.SetDeviceConfig(new ObviriaDeviceConfig { IsDeviceValidFun = info => throw new InvalidOperationException() });
+            Manager.CloseDevicePort();
+            Assert.Throws<InvalidOperationException>(() => Manager.Write(new TestLed()));
+            Assert.False(Manager.IsWritting);
             Manager.SetDeviceConfig(new ObviriaDeviceConfig { IsDeviceValidFun = info => (seen = info) == null });
             Manager.CloseDevicePort();
             Assert.Equal(WriteResult.WRONG, Manager.Write(new TestLed { TryCount = 1 }).Result);

@@ -17,7 +17,7 @@ namespace DravaRo
     public class ObviriaDeviceManager
     {
         /// <summary>
-        /// 单例锁
+        /// 单例锁，也用于写入状态的检查与设置
         /// </summary>
         private static readonly object locker = new object();
         /// <summary>
@@ -207,31 +207,41 @@ namespace DravaRo
         public T Write<T>(T flow) where T : WriteFlow
         {
             // A write already in progress makes this call throw rather than wait in a queue.
-            if (IsWritting)
-                throw new System.Exception("设备正在通信中,请稍等");
-            IsWritting = true;
-            // The counter advances only on failure. A success breaks out with the flow's own
-            // result.
-            for (int i = 1; i <= flow.TryCount;)
+            lock (locker)
             {
-                if (!PrepareWrite(flow))
-                {
-                    // A failed preparation counts as an attempt and retries without a pause.
-                    i++;
-                    continue;
-                }
-                WriteToPort(flow);
-                if (!flow.Check())
-                {
-                    i++;
-                    // Waits 500 ms between attempts, but not after the last one.
-                    if (i <= flow.TryCount)
-                        Thread.Sleep(500);
-                }
-                else
-                    break;
+                if (IsWritting)
+                    throw new System.Exception("设备正在通信中,请稍等");
+                IsWritting = true;
             }
-            IsWritting = false;
+            try
+            {
+                // The counter advances only on failure. A success breaks out with the flow's own
+                // result.
+                for (int i = 1; i <= flow.TryCount;)
+                {
+                    if (!PrepareWrite(flow))
+                    {
+                        // A failed preparation counts as an attempt and retries without a pause.
+                        i++;
+                        continue;
+                    }
+                    WriteToPort(flow);
+                    if (!flow.Check())
+                    {
+                        i++;
+                        // Waits 500 ms between attempts, but not after the last one.
+                        if (i <= flow.TryCount)
+                            Thread.Sleep(500);
+                    }
+                    else
+                        break;
+                }
+            }
+            finally
+            {
+                // Cleared even when the loop throws, so later writes are not refused as busy.
+                IsWritting = false;
+            }
             return flow;
         }
         /// <summary>
@@ -279,7 +289,9 @@ namespace DravaRo
             catch (Exception)
             {
                 this.Logger.Debug("串口发送数据时出现异常!!! ");
-                // Dropping the device makes the next PrepareWrite scan the ports again.
+                // Dropping the device makes the next PrepareWrite scan the ports again; its port is
+                // closed first so that the scan can open it anew.
+                try { port.Close(); } catch (Exception) { }
                 ObviriaDevices.Remove(obviriaDevice);
                 writeFlow.Result = WriteResult.PORT_INIT_ERROR;
                 return;
@@ -375,12 +387,13 @@ namespace DravaRo
             {
                 foreach (var portName in portNames)
                 {
+                    SerialPort port = null;
                     try
                     {
                         Logger.Debug("正在检测串口: " + portName);
                         // Each port uses 8 data bits, no parity and one stop bit, at the
                         // configured baud rate.
-                        SerialPort port = new SerialPort(portName, this.DeviceConfig.BautRate, Parity.None, 8, StopBits.One);
+                        port = new SerialPort(portName, this.DeviceConfig.BautRate, Parity.None, 8, StopBits.One);
                         port.Open();
                         bool isFound = false;
                         WakeUp wakeUp = new WakeUp();
@@ -393,7 +406,7 @@ namespace DravaRo
                                 if (port.BytesToRead != 0)
                                 {
                                     byte[] buffer = new byte[port.BytesToRead];
-                                    port.Read(buffer, 0, port.BytesToRead);
+                                    port.Read(buffer, 0, buffer.Length);
                                     // A port counts as a device only when the reply equals the
                                     // expected wake-up answer byte for byte.
                                     if (buffer.Length >= 1 && ByteConverter.ByteToHexString(buffer) == ByteConverter.ByteToHexString(wakeUp.Input.Source))
@@ -421,8 +434,9 @@ namespace DravaRo
                     }
                     catch (Exception ex)
                     {
-                        // A port that fails to open, write or read is logged and skipped.
+                        // A port that fails to open, write or read is logged, closed and skipped.
                         Logger.Debug(ex.ToString());
+                        try { port?.Close(); } catch (Exception) { }
                     }
                 }
             }
