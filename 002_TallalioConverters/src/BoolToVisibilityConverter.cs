@@ -49,8 +49,10 @@ namespace Tallalio.Converters
                                        object parameter,
                                         System.Globalization.CultureInfo culture)
         {
-            // Throws if value is not a bool; Reverse and Collapsed are not consulted.
-            return !(bool)value;
+            // Visible gives true, Hidden, Collapsed or any other value false; Reverse flips it as in
+            // Convert.
+            bool visible = value is System.Windows.Visibility && (System.Windows.Visibility)value == System.Windows.Visibility.Visible;
+            return Reverse ? !visible : visible;
         }
 
     }
