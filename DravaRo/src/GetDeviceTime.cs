@@ -15,8 +15,8 @@ namespace DravaRo
             get
             {
                 // Version 2 devices append a weekday byte, for 7 bytes in all instead of 6.
-                var v = ObviriaDeviceManager.Instance.IsVersion2 ? 7 : 6;
-                if (!Check(v))
+                var dataLength = ObviriaDeviceManager.Instance.IsVersion2 ? 7 : 6;
+                if (!Check(dataLength))
                     throw new Exception("错误的数据");
                 // Only the first six bytes hold the time.
                 byte[] time = Input.Data.Take(6).ToArray();

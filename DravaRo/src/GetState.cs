@@ -11,7 +11,7 @@ namespace DravaRo
         }
 
         #region 私有字段
-        bool IsInitial = false;
+        bool IsInitialized = false;
         int _GroupIndex = -1;
         string _DeviceId = "";
         int _Battery = -1;
@@ -27,7 +27,7 @@ namespace DravaRo
         {
             // 联机会调用这个指令，而这个只回传19个字节，504机器会认没有返回值，这里进行了特殊处理
             // 只第一次需要进行特殊处理，所以初始化一下。
-            if (IsInitial)
+            if (IsInitialized)
                 return true;
             // The expected length is always 19, whatever the caller passes.
             if (!base.Check(19))
@@ -40,7 +40,7 @@ namespace DravaRo
             // Big-endian 16-bit hit count from bytes 11 and 12.
             HitRecordCount = (Input.Data[11] << 8) + Input.Data[12];
             LastHitTime = ByteConverter.GetTimeOfSecond(Input.Data.Skip(13).Take(6).ToArray());
-            IsInitial = true;
+            IsInitialized = true;
             return true;
         }
 

@@ -90,8 +90,8 @@ namespace DravaRo
                     // Remaining time is the mean time per record so far times the records left.
                     // After 10 records in 2000 ms with count = 50, the mean is 200 ms and 40
                     // remain, giving 8 seconds.
-                    double averageMillisecombds = DateTime.Now.Subtract(startTime).TotalMilliseconds / (i + 1);
-                    onUpdateRemainingTime(TimeSpan.FromMilliseconds(averageMillisecombds * (count - i - 1)));
+                    double averageMilliseconds = DateTime.Now.Subtract(startTime).TotalMilliseconds / (i + 1);
+                    onUpdateRemainingTime(TimeSpan.FromMilliseconds(averageMilliseconds * (count - i - 1)));
                 }
                 var record = recordResult;
                 DeviceCardRecord deviceRecord = new DeviceCardRecord()
@@ -150,8 +150,8 @@ namespace DravaRo
                     // Same estimate as the full read: elapsed milliseconds divided by records
                     // done, multiplied by records left. It includes time spent inside the batch
                     // callback.
-                    double averageMillisecombds = DateTime.Now.Subtract(startTime).TotalMilliseconds / (i + 1);
-                    onUpdateRemainingTime(TimeSpan.FromMilliseconds(averageMillisecombds * (count - i - 1)));
+                    double averageMilliseconds = DateTime.Now.Subtract(startTime).TotalMilliseconds / (i + 1);
+                    onUpdateRemainingTime(TimeSpan.FromMilliseconds(averageMilliseconds * (count - i - 1)));
                 }
                 DeviceCardRecord deviceRecord = new DeviceCardRecord()
                 {

@@ -16,12 +16,12 @@ namespace DravaRo
                 throw new Exception("请输入正确的16进制卡号");
             // Lowercase passes the check and is uppercased before encoding.
             card = card.ToUpper();
-            byte[] a = new byte[] { (byte)index };
-            byte[] b = ByteConverter.GetCardBytes(card);
-            byte[] c = ByteConverter.GetNameBytes(name);
+            byte[] indexBytes = new byte[] { (byte)index };
+            byte[] cardBytes = ByteConverter.GetCardBytes(card);
+            byte[] nameBytes = ByteConverter.GetNameBytes(name);
             // The layout is one index byte, then the card bytes, then the name bytes.
-            byte[] val = a.Concat(b).Concat(c).ToArray();
-            this.Output = new DeviceOutput(CommandType.SET_PATROLLER_INFO, val);
+            byte[] data = indexBytes.Concat(cardBytes).Concat(nameBytes).ToArray();
+            this.Output = new DeviceOutput(CommandType.SET_PATROLLER_INFO, data);
         }
     }
 }

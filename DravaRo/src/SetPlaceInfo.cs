@@ -18,14 +18,14 @@ namespace DravaRo
                 throw new Exception("请输入正确的16进制卡号");
             // Lowercase hex passes the check and is uppercased before encoding.
             card = card.ToUpper();
-            byte[] a = new byte[] { (byte)routeIndex };
-            byte[] b = new byte[] { (byte)placeOrder };
-            byte[] c = ByteConverter.GetCardBytes(card);
-            byte[] d = ByteConverter.GetPlaceBytes(name);
+            byte[] routeBytes = new byte[] { (byte)routeIndex };
+            byte[] placeOrderBytes = new byte[] { (byte)placeOrder };
+            byte[] cardBytes = ByteConverter.GetCardBytes(card);
+            byte[] nameBytes = ByteConverter.GetPlaceBytes(name);
             // The layout is a route byte, a place order byte, the card bytes, then the place name
             // bytes.
-            byte[] val = a.Concat(b).Concat(c).Concat(d).ToArray();
-            this.Output = new DeviceOutput(CommandType.SET_PLACE_INFO, val);
+            byte[] data = routeBytes.Concat(placeOrderBytes).Concat(cardBytes).Concat(nameBytes).ToArray();
+            this.Output = new DeviceOutput(CommandType.SET_PLACE_INFO, data);
         }
     }
 }

@@ -26,12 +26,12 @@ namespace Tallalio.Utils
             }
 
             StringBuilder result = new StringBuilder();
-            using (RandomNumberGenerator r = RandomNumberGenerator.Create())
+            using (RandomNumberGenerator random = RandomNumberGenerator.Create())
             {
                 byte[] buffer = new byte[4];
                 for (int i = 0; i < resultSize; i++)
                 {
-                    r.GetBytes(buffer);
+                    random.GetBytes(buffer);
                     int charIndex = (int)(BitConverter.ToUInt32(buffer, 0) % (uint)randomChars.Length);
                     result.Append(randomChars[charIndex]);
                 }
