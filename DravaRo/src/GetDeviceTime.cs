@@ -30,7 +30,7 @@ namespace DravaRo
             {
                 // Only version 2 replies carry the seventh weekday byte.
                 if (!ObviriaDeviceManager.Instance.IsVersion2) throw new NotSupportedException();
-                var intValue = (int)Input.Data[6];
+                int intValue = Input.Data[6];
                 // The device sends 7 for Sunday, while DayOfWeek.Sunday is 0.
                 if (intValue == 7)
                 {

@@ -93,13 +93,12 @@ namespace DravaRo
                     double averageMilliseconds = DateTime.Now.Subtract(startTime).TotalMilliseconds / (i + 1);
                     onUpdateRemainingTime(TimeSpan.FromMilliseconds(averageMilliseconds * (count - i - 1)));
                 }
-                var record = recordResult;
                 DeviceCardRecord deviceRecord = new DeviceCardRecord()
                 {
                     Index = i,
                     Device = deviceNumber,
-                    Card = record.Card,
-                    Time = record.Time,
+                    Card = recordResult.Card,
+                    Time = recordResult.Time,
                 };
                 allRecords.Add(deviceRecord);
             }
@@ -206,11 +205,10 @@ namespace DravaRo
                 var recordResult = await ObviriaDeviceManager.Instance.WriteAsync(new GetHitRecord(i));
                 if (!recordResult.Check(-1)) throw new Exception("读取失败:" + recordResult.ResultText);
                 onUpdateProgress?.Invoke(i + 1);
-                var record = recordResult;
                 DeviceHitRecord deviceRecord = new DeviceHitRecord()
                 {
                     Device = deviceNumber,
-                    Time = record.HitTime,
+                    Time = recordResult.HitTime,
                 };
                 allRecords.Add(deviceRecord);
             }
@@ -245,11 +243,10 @@ namespace DravaRo
                 var recordResult = await ObviriaDeviceManager.Instance.WriteAsync(new GetEmployeeInfo(i));
                 if (!recordResult.Check(-1)) throw new Exception("读取失败:" + recordResult.ResultText);
                 onUpdateProgress?.Invoke(i + 1);
-                var record = recordResult;
                 allEmployees.Add(new DeviceEmployee()
                 {
-                    Name = record.Name,
-                    Card = record.Card,
+                    Name = recordResult.Name,
+                    Card = recordResult.Card,
                 });
             }
             return allEmployees;
@@ -368,7 +365,6 @@ namespace DravaRo
 
             foreach (var route in routeGroup)
             {
-                var routeCode = route.Key;
                 // The place count for a route is sent before its places, and each route's places
                 // follow that route's count.
                 var setPlaceCountResult = await ObviriaDeviceManager.Instance.WriteAsync(new SetPlaceCount(route.Key, route.Count()));
@@ -379,7 +375,7 @@ namespace DravaRo
                 // and 2.
                 foreach (var place in route.OrderBy(o => o.PlaceIndex))
                 {
-                    var setResult = await ObviriaDeviceManager.Instance.WriteAsync(new SetPlaceInfo(routeCode, index++, place.Card, place.Name));
+                    var setResult = await ObviriaDeviceManager.Instance.WriteAsync(new SetPlaceInfo(route.Key, index++, place.Card, place.Name));
                     if (!setResult.Check(-1)) throw new Exception("设置失败:" + setResult.ResultText);
                 }
             }

@@ -37,8 +37,7 @@ namespace GalteVio
         /// </summary>
         public static DateTime BeginOfDay(this DateTime value)
         {
-            value = value.Subtract(value.TimeOfDay);
-            return value;
+            return value.Subtract(value.TimeOfDay);
         }
 
         /// <summary>
@@ -46,8 +45,7 @@ namespace GalteVio
         /// </summary>
         public static DateTime EndOfDay(this DateTime value)
         {
-            value = value.Subtract(value.TimeOfDay).AddDays(1).AddSeconds(-1);
-            return value;
+            return value.Subtract(value.TimeOfDay).AddDays(1).AddSeconds(-1);
         }
 
         /// <summary>

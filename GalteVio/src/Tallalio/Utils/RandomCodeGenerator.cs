@@ -16,7 +16,7 @@ namespace Tallalio.Utils
 
         public static string Generate(int resultSize, string randomChars)
         {
-            if (resultSize <= 0 || resultSize > 32767)
+            if (resultSize <= 0 || resultSize > Int16.MaxValue)
             {
                 throw new ArgumentException(string.Format("{0}必须在1到{1}之间", nameof(resultSize), Int16.MaxValue));
             }
