@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// D6-D15: the bulk reads and writes and the single commands, over the serial link to the stand-in.
+    /// The bulk reads and writes and the single commands, over the serial link to the stand-in.
     /// </summary>
     public class ReaderJobsTests : ReaderTest
     {

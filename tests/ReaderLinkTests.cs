@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// D1-D5: the serial link to the reader.
+    /// The serial link to the reader.
     /// </summary>
     public class ReaderLinkTests : ReaderTest, ISerialPortStateChangedListener, IDeviceCommService
     {

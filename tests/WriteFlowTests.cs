@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// D16: frames decoded offline, no serial port.
+    /// Frames decoded offline, no serial port.
     /// </summary>
     public class WriteFlowTests
     {
